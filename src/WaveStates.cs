@@ -1,0 +1,7 @@
+/// <summary>
+/// Hidden means the renderer is off while a move is pending.
+/// </summary>
+public enum WaveStates {
+    Static,
+    Hidden
+}

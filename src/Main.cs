@@ -56,8 +56,8 @@ public class Main : MonoBehaviour {
             Application.Quit();
         }
 
-        // Once idle, this runs every frame, which keeps pushing lastInteractTime forward and
-        // clearing waves until a click starts the game.
+        // Runs once for each idleTime seconds without a tap on a wave: it clears and pauses the
+        // waves, and a click then starts the game.
         if (Time.time - lastInteractTime >= idleTime) {
             gameIsIdle = true;
             ResetGame();
@@ -137,6 +137,7 @@ public class Main : MonoBehaviour {
     }
 
     void StartGame() {
+        gameIsIdle = false;
         GameObject.Find("Alien").GetComponent<Alien>().nextMessageId = "welcome";
         pauseWaves = false;
         GameObject.Find("Alien").transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);

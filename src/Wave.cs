@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum WaveDirection { Up, Down, Left, Right };
-public enum WaveType { Rainbow, Shock, Lightning, Gamma, Radio };
-
 /// <summary>
 /// A line of wave points that move forward one at a time, from back to front, with a sideways crest
 /// offset.

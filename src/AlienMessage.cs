@@ -34,7 +34,6 @@ public class AlienMessage : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        float curTime = Time.time;
 	    // The text lives for lifetime seconds after SetMessage was called.
 	    if (Time.time >= lifeStart + lifetime) {
             // message end

@@ -84,7 +84,6 @@ public class Wave : MonoBehaviour {
 
     public void DestroyWavePoint(GameObject wp) {
         // The list and the child count can differ for a frame, because Destroy is deferred.
-        int wpIndex = wavePoints.IndexOf(wp.GetComponent<WavePoint>());
         wavePoints.Remove(wp.GetComponent<WavePoint>());
         Destroy(wp);
         // When the last point is removed, the whole wave goes too.

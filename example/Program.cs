@@ -39,7 +39,7 @@ public static class Program {
     public static void Load() {
         Engine.StartAfresh();
         global::Main.pauseWaves = true;
-        global::Main.lastWaveTime = 0f;
+        global::Main.nextWaveTime = 0f;
         global::Main.lastInteractTime = 0f;
         global::Main.gameIsIdle = false;
 

@@ -13,7 +13,7 @@ public class Main : MonoBehaviour {
     /// Shared statics, so AlienMessage can unpause waves without holding a reference.
     /// </summary>
     public static bool pauseWaves = true;
-    public static float lastWaveTime;
+    public static float nextWaveTime;
     public int initWaveTimerLow = 1;
     public int initWaveTimerHigh = 3;
     public int newWaveTimerLow = 8;
@@ -40,13 +40,13 @@ public class Main : MonoBehaviour {
     private int lastDir = -1;
     public static void UnpauseWaves(int interval) {
         pauseWaves = false;
-        lastWaveTime = Time.time + interval;
+        nextWaveTime = Time.time + interval;
     }
 
 	// Use this for initialization
 	void Start () {
         objectsHitByDrag = new List<GameObject>();
-        lastWaveTime = Random.Range(initWaveTimerLow, initWaveTimerHigh + 1);
+        nextWaveTime = Random.Range(initWaveTimerLow, initWaveTimerHigh + 1);
         waveList = new List<GameObject>();
 	}
 	
@@ -67,10 +67,10 @@ public class Main : MonoBehaviour {
         }
         
 
-        if (!pauseWaves && Time.time >= lastWaveTime) {
+        if (!pauseWaves && Time.time >= nextWaveTime) {
             // The random range runs from 8 to 12 seconds inclusive, because the upper bound is
             // excluded.
-            lastWaveTime = Time.time + Random.Range(newWaveTimerLow, newWaveTimerHigh + 1);
+            nextWaveTime = Time.time + Random.Range(newWaveTimerLow, newWaveTimerHigh + 1);
             int randDir = Random.Range(0, 4);
             // This never repeats the direction of the last wave; when they match, it moves on to
             // the next direction, wrapping after 3.

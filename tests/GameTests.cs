@@ -70,7 +70,7 @@ public class GameTests {
             Assert.Empty(Texts());
             if (hint == chain[0]) {
                 Assert.False(Main.pauseWaves);
-                Assert.Equal(11f, Main.lastWaveTime, 3);
+                Assert.Equal(11f, Main.nextWaveTime, 3);
             }
             Program.Wait(1.96f);
         }

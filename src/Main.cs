@@ -86,32 +86,32 @@ public class Main : MonoBehaviour {
 
             if (randDir == 0) { // Down
                 Vector3 initWave = new Vector3(0f, waveInitPos, 0f);
-                GameObject firstWavePoint = Object.Instantiate(wavePrefab, initWave, Quaternion.identity) as GameObject;
+                GameObject wave = Object.Instantiate(wavePrefab, initWave, Quaternion.identity) as GameObject;
                 // Vertical waves start 12 units away and move half again slower (a larger
                 // interval); horizontal ones start 24 units away.
-                firstWavePoint.GetComponent<Wave>().SetProperties(GetRandomWaveSize(), GetRandomCrestSize(), GetRandomWaveSpeed() * 1.5f, WaveDirection.Down, waveType);
-                waveList.Add(firstWavePoint);
+                wave.GetComponent<Wave>().SetProperties(GetRandomWaveSize(), GetRandomCrestSize(), GetRandomWaveSpeed() * 1.5f, WaveDirection.Down, waveType);
+                waveList.Add(wave);
             }
 
             if (randDir == 1) { // Up
                 Vector3 initWave = new Vector3(0f, -waveInitPos, 0f);
-                GameObject firstWavePoint = Object.Instantiate(wavePrefab, initWave, Quaternion.identity) as GameObject;
-                firstWavePoint.GetComponent<Wave>().SetProperties(GetRandomWaveSize(), GetRandomCrestSize(), GetRandomWaveSpeed() * 1.5f, WaveDirection.Up, waveType);
-                waveList.Add(firstWavePoint);
+                GameObject wave = Object.Instantiate(wavePrefab, initWave, Quaternion.identity) as GameObject;
+                wave.GetComponent<Wave>().SetProperties(GetRandomWaveSize(), GetRandomCrestSize(), GetRandomWaveSpeed() * 1.5f, WaveDirection.Up, waveType);
+                waveList.Add(wave);
             }
 
             if (randDir == 2) { // Left
                 Vector3 initWave = new Vector3(waveInitPos * 2, 0f, 0f);
-                GameObject firstWavePoint = Object.Instantiate(wavePrefab, initWave, Quaternion.identity) as GameObject;
-                firstWavePoint.GetComponent<Wave>().SetProperties(GetRandomWaveSize(), GetRandomCrestSize(), GetRandomWaveSpeed(), WaveDirection.Left, waveType);
-                waveList.Add(firstWavePoint);
+                GameObject wave = Object.Instantiate(wavePrefab, initWave, Quaternion.identity) as GameObject;
+                wave.GetComponent<Wave>().SetProperties(GetRandomWaveSize(), GetRandomCrestSize(), GetRandomWaveSpeed(), WaveDirection.Left, waveType);
+                waveList.Add(wave);
             }
 
             if (randDir == 3) { // Right
                 Vector3 initWave = new Vector3(-waveInitPos * 2, 0f, 0f);
-                GameObject firstWavePoint = Object.Instantiate(wavePrefab, initWave, Quaternion.identity) as GameObject;
-                firstWavePoint.GetComponent<Wave>().SetProperties(GetRandomWaveSize(), GetRandomCrestSize(), GetRandomWaveSpeed(), WaveDirection.Right, waveType);
-                waveList.Add(firstWavePoint);
+                GameObject wave = Object.Instantiate(wavePrefab, initWave, Quaternion.identity) as GameObject;
+                wave.GetComponent<Wave>().SetProperties(GetRandomWaveSize(), GetRandomCrestSize(), GetRandomWaveSpeed(), WaveDirection.Right, waveType);
+                waveList.Add(wave);
             }
         }
     }
